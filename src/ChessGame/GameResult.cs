@@ -1,0 +1,8 @@
+namespace Chess.ChessGame
+{
+	/// <summary>
+	/// Enumeracja zawiera informacje o wyniku gry.
+	/// </summary>
+	enum GameResult{WhiteWins, BlackWins, Draw, None}
+
+}

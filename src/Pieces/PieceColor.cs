@@ -1,0 +1,8 @@
+namespace Chess.Pieces
+{
+	/// <summary>
+	/// Enumeracja zawiera kolory figur.
+	/// </summary>
+	enum PieceColor{Black, White}
+
+}
