@@ -74,7 +74,7 @@ namespace Chess.GUI
         {
             // Builds names like "bwhiteKnight.bmp" or "tile.bmp". The type part is the enum name
             // as written, so a pawn needs "whitepawn.bmp".
-            var s = t.getColor() == TileColor.Black ? "b" : "";
+            var s = t.getColor() == Pieces.PieceColor.Black ? "b" : "";
             if (t.piece == null)
                 s += "tile";
             else
