@@ -15,7 +15,7 @@ namespace Chess
         public Form1()
         {
             InitializeComponent();
-            d = new Drawer(mainScreen, 56, @"C:\Documents and Settings\Uzivatel\Dokumenty\Visual Studio 2008\Projects\Chess\img\pieces");
+            d = new Drawer(mainScreen, 56, System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "img", "pieces"));
             HumanPlayer hu = new HumanPlayer("hrac");
             RookieEngine p1 = new RookieEngine("rookie2", 2);
             RookieEngine p2 = new RookieEngine("rookie3", 3);
@@ -32,8 +32,13 @@ namespace Chess
             // clicks read it.
             handler = new ClickHandler(g.pos, d);
             hu.setHandler(handler);
+        }
+
+        private void Form1_Load(object sender, System.EventArgs e)
+        {
             // The game runs on a background thread so the window stays responsive. Any UI updates
-            // from that thread must be made through the controls' own invocation.
+            // from that thread must be made through the controls' own invocation, so it starts
+            // once the window has its handle.
             System.Threading.Thread gameThread = new System.Threading.Thread(g.start);
             gameThread.Start();
         }

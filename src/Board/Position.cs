@@ -47,10 +47,9 @@ namespace Chess.Board {
                     }
                     consecEmptySpaces = 0;
 
-                    // The letter is the first character of the PieceType name, uppercase for White
-                    // and lowercase for Black. Knight and King both begin with 'K', so both are
-                    // written as the same letter.
-                    fen.Append(tiles[x, y].piece.color == PieceColor.White ? tiles[x, y].piece.type.ToString()[0].ToString().ToUpper() : tiles[x, y].piece.type.ToString()[0].ToString().ToLower());
+                    // The letter is the piece's own symbol (N for a knight, K for a king),
+                    // uppercase for White and lowercase for Black.
+                    fen.Append(tiles[x, y].piece.color == PieceColor.White ? tiles[x, y].piece.ToString()[0].ToString().ToUpper() : tiles[x, y].piece.ToString()[0].ToString().ToLower());
                 }
                 // Flushes a run of empty tiles that reaches the end of the group. Without it, a
                 // group such as "P7" would lose its trailing count.

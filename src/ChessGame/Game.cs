@@ -208,6 +208,8 @@ namespace Chess.ChessGame
 				whiteValuedMovesView.BeginInvoke(refreshMethod,null);
 
 				pos.playMove(playersMove);
+				// The board is drawn before the move's outlines, so they stay on top.
+				draw();
 
 				//zaznacz ruch dla GUI
 				resetSelected();
@@ -217,7 +219,6 @@ namespace Chess.ChessGame
 				//ustal listê dostêpnych ruchów do cieni¹cego
 				List<Move> possibleMoves = pos.getPossibleMoves();
 				controler.setPossibleMoves(possibleMoves);
-				draw();
 				// Called before the next player thread starts, so no move is asked for once mate
 				// or stalemate ends the game.
 				checkEnd(possibleMoves);

@@ -114,15 +114,16 @@ namespace Chess.ChessGame
             initialPieces.Add(Piece.createPiece(PieceType.King, PieceColor.Black));
             initialPositions.Add(new Point2D(4 + r.Next(3), 4 + r.Next(3)));
             initialPieces.Add(Piece.createPiece(PieceType.Rook, PieceColor.White));
-            initialPositions.Add(new Point2D(0, 0));
+            // The rook square (7,0) is outside both king areas.
+            initialPositions.Add(new Point2D(7, 0));
         }
 
         /// <summary>
-        /// The constructor runs again, so each clone gets new random king squares.
+        /// The clone has new pieces on this instance's squares.
         /// </summary>
         public override Rules Clone()
         {
-            return new RookKingEndgame();
+            return new RookKingEndgame { initialPositions = new List<Point2D>(initialPositions) };
         }
     }
 
@@ -147,7 +148,7 @@ namespace Chess.ChessGame
 
         public override Rules Clone()
         {
-            return new QueenKingEndgame();
+            return new QueenKingEndgame { initialPositions = new List<Point2D>(initialPositions) };
         }
     }
 
@@ -168,17 +169,17 @@ namespace Chess.ChessGame
             initialPositions.Add(new Point2D(4 + r.Next(3), 4 + r.Next(3)));
 
             initialPieces.Add(Piece.createPiece(PieceType.Bishop, PieceColor.White));
-            // (7,0) and (7,1) differ in parity, so the two bishops are on opposite-coloured
-            // squares.
+            // (7,0) and (6,0) differ in parity, so the two bishops are on opposite-coloured
+            // squares, both outside the king areas and giving no check.
             initialPositions.Add(new Point2D(7, 0));
 
             initialPieces.Add(Piece.createPiece(PieceType.Bishop, PieceColor.White));
-            initialPositions.Add(new Point2D(7, 1));
+            initialPositions.Add(new Point2D(6, 0));
         }
 
         public override Rules Clone()
         {
-            return new BishopsKingEndgame();
+            return new BishopsKingEndgame { initialPositions = new List<Point2D>(initialPositions) };
         }
     }
 }

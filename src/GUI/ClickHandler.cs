@@ -35,7 +35,8 @@ namespace Chess.GUI
             if (first == null)
             {
                 first = determineTile(x, y);
-                lightTile(first);
+                // A click off the board gives no tile and changes nothing.
+                if (first != null) lightTile(first);
                 return;
             }
             second = determineTile(x, y);

@@ -60,14 +60,15 @@ namespace Chess.GUI
                 for (var i = 0; i < 8; i++)
                 {
                     // Blue is value[1] scaled over 20, e.g. 10 gives 127. FromArgb throws above
-                    // 255, so value[1] must stay in 0..20. Rows are drawn top-down here, not
-                    // flipped.
+                    // 255, so value[1] must stay in 0..20. Rank 0 is drawn at the bottom, as in
+                    // draw.
                     var c = Color.FromArgb(0, 0, values[new Point2D(i, j)][1] * 255 / 20);
-                    g.FillRectangle(new SolidBrush(c), i * tileSize, j * tileSize,
+                    g.FillRectangle(new SolidBrush(c), i * tileSize, (7 - j) * tileSize,
                                     tileSize, tileSize);
                     g.DrawString(values[new Point2D(i, j)][1].ToString(), new Font("Arial", 15),
-                                 new SolidBrush(Color.Red), new PointF(i * tileSize + 2, j * tileSize + 2));
+                                 new SolidBrush(Color.Red), new PointF(i * tileSize + 2, (7 - j) * tileSize + 2));
                 }
+            refresh();
         }
 
         private void draw(Tile t)
@@ -83,7 +84,7 @@ namespace Chess.GUI
                 s += t.piece.type.ToString();
             }
             s += ".bmp";
-            var im = new Bitmap(images + "\\" + s);
+            var im = new Bitmap(System.IO.Path.Combine(images, s));
             // Rank 0 is drawn at the bottom: y 0 lands at 7 * tileSize.
             g.DrawImage(im, t.pos.x * tileSize, (7 - t.pos.y) * tileSize);
         }
