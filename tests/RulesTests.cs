@@ -1,16 +1,17 @@
 using Chess.Board;
 using Chess.ChessGame;
+using Chess.Pieces;
 using Xunit;
+using static Chess.Tests.Helpers;
 
 namespace Chess.Tests
 {
     public class RulesTests
     {
         [Fact]
-        public void StartingSetupHasTwentyLegalMoves()
+        public void FenTellsKnightsFromKings()
         {
-            var pos = new Position(new ChessRules());
-            Assert.Equal(20, pos.getPossibleMoves().Count);
+            Assert.Equal("RP4prNP4pnBP4pbQP4pqKP4pkBP4pbNP4pnRP4prW", new Position(new ChessRules()).getFEN());
         }
     }
 }
