@@ -77,6 +77,22 @@ namespace Chess.Tests
             Assert.Contains(valued, v => v.move.Equals(move) && v.value == engine.getPositionPrice());
         }
 
+        [Fact]
+        public void RookieEngineSearchesPastAGivenCheckAtItsHorizon()
+        {
+            // Nine pieces, so depth 1 stays: Qd8-d2+ looks good, but the king takes the queen.
+            var setup = "Kwe1 pwa2 pwb2 pwc2 Kbe8 Qbd8 pba7 pbb7 pbc7";
+            var pos = new Position(Setup(setup));
+            var engine = new RookieEngine("rookie1", 1);
+            engine.setInitialPosition(Setup(setup));
+            var white = pos.getPossibleMoves().First(m => m.ToString() == "pa2-a3");
+            pos.playMove(white);
+            Answer(engine, pos, white);
+            var valued = engine.getValuedMoves();
+            Func<string, int> value = m => valued.Single(v => v.move.ToString() == m).value;
+            Assert.True(value("Qd8-d2") > value("Qd8-d7") + 500);
+        }
+
         [Theory]
         [InlineData("random")]
         [InlineData("dummy")]

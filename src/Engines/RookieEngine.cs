@@ -175,10 +175,10 @@ namespace Chess.Engines
 				}
 				else
 				{ // jeœli maxDepth = 1, tzn te¿ wykonujemy ocenê pozycji
-					// A capture, or White in check after this move, at the horizon earns extra
+					// A capture, or Black in check after this move, at the horizon earns extra
 					// plies from depthBonus, so the search does not stop in the middle of an
 					// exchange.
-					if (killed != null || pos.isCheck(PieceColor.White))
+					if (killed != null || pos.isCheck(PieceColor.Black))
 					{
 						//znaczy ¿e jest bicie lub szach, wiêc
 						//za³¹cz pog³êbienie, chyba ¿e nie mo¿na go ju¿ nam zaoferowaæ
@@ -301,8 +301,8 @@ namespace Chess.Engines
 				else
 				{ // jeœli maxDepth = 1, tzn te¿ wykonujemy ocenê pozycji
 					// This mirrors the max side: the horizon is extended after a capture or when
-					// Black is in check.
-					if (killed != null || pos.isCheck(PieceColor.Black))
+					// White is in check.
+					if (killed != null || pos.isCheck(PieceColor.White))
 					{
 						//znaczy ¿e jest bicie lub szach, wiêc
 						//za³¹cz pog³êbienie, chyba ¿e nie mo¿na go ju¿ nam zaoferowaæ
