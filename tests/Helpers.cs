@@ -55,9 +55,6 @@ namespace Chess.Tests
             return r;
         }
 
-        /// <summary>
-        /// A picture box with its window handle, as Form1's board has when the game draws on it.
-        /// </summary>
         public static T Shown<T>(T control) where T : Control
         {
             control.CreateControl();
@@ -65,6 +62,9 @@ namespace Chess.Tests
             return control;
         }
 
+        /// <summary>
+        /// A picture box with its window handle, as Form1's board has when the game draws on it.
+        /// </summary>
         public static PictureBox Screen()
         {
             return Shown(new PictureBox { Width = 457, Height = 457 });

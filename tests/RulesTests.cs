@@ -1,8 +1,6 @@
 using Chess.Board;
 using Chess.ChessGame;
-using Chess.Pieces;
 using Xunit;
-using static Chess.Tests.Helpers;
 
 namespace Chess.Tests
 {
