@@ -40,6 +40,7 @@ namespace Chess
             // from that thread must be made through the controls' own invocation, so it starts
             // once the window has its handle.
             System.Threading.Thread gameThread = new System.Threading.Thread(g.start);
+            gameThread.IsBackground = true;
             gameThread.Start();
         }
 

@@ -43,6 +43,8 @@ namespace Chess
         public override void enemyMoved(Move enemysMove)
         {
             Move k = null;
+            // Clicks made while the other player was thinking are dropped.
+            waitForPlayer.Reset();
             do
             {
                 // Each click pair wakes this loop. A move the controller rejects sends it back to

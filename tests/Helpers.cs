@@ -9,7 +9,7 @@ using Chess.GUI;
 using Chess.Pieces;
 using Xunit;
 
-// The players and games share static wait handles, so the tests run one at a time.
+// The human players share a static wait handle, so the tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Chess.Tests

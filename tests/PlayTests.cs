@@ -94,6 +94,28 @@ namespace Chess.Tests
         }
 
         [Theory]
+        [InlineData("")]
+        [InlineData("pa2-a3")]
+        public void RookieEngineValuesItsFirstMovesAlikeInTheNextGame(string white)
+        {
+            // The engine keeps its archive of valued positions from one game to the next. As White,
+            // or as Black after a3, nothing can be taken within its search.
+            var engine = new RookieEngine("rookie2", 2);
+            List<int> values = null;
+            for (var game = 0; game < 2; game++)
+            {
+                engine.setInitialPosition(new ChessRules());
+                var pos = new Position(new ChessRules());
+                var last = pos.getPossibleMoves().FirstOrDefault(m => m.ToString() == white);
+                if (last != null) pos.playMove(last);
+                Answer(engine, pos, last);
+                var valued = engine.getValuedMoves().Select(v => v.value).ToList();
+                if (values != null) Assert.Equal(values, valued.Skip(valued.Count - values.Count));
+                values = valued;
+            }
+        }
+
+        [Theory]
         [InlineData("random")]
         [InlineData("dummy")]
         [InlineData("rookie2")]

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Chess.Board;
@@ -38,9 +37,6 @@ namespace Chess.Tests
         {
             form.BeginInvoke(new MethodInvoker(form.Close));
             Assert.True(ui.Join(30000));
-            // Game.end closes the wait handle that all games share; later tests need a new one.
-            typeof(Game).GetField("waitForPlayer", BindingFlags.NonPublic | BindingFlags.Static)
-                .SetValue(null, new AutoResetEvent(false));
         }
 
         [Fact]
@@ -99,6 +95,12 @@ namespace Chess.Tests
             Close(form, ui);
             Assert.True(person.Join(10000));
             Assert.True(Get<bool>(game, "hasEnded"));
+
+            // A game opened after that one has ended still runs.
+            form = Open(out ui);
+            game = Get<Game>(form, "g");
+            WaitFor(() => game.pos.toMove == PieceColor.Black);
+            Close(form, ui);
         }
 
         [Fact]

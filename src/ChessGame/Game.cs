@@ -22,10 +22,10 @@ namespace Chess.ChessGame
 
 	
 		/// <summary>
-		/// Auto-reset event shared by every game: each player thread signals it once per move, and
-		/// the game loop blocks on it before reading the chosen move.
+		/// Auto-reset event of this game: each player thread signals it once per move, and the game
+		/// loop blocks on it before reading the chosen move.
 		/// </summary>
-		static EventWaitHandle waitForPlayer = new AutoResetEvent(false);
+		EventWaitHandle waitForPlayer = new AutoResetEvent(false);
 		delegate void noParamDelegate ();
 		noParamDelegate refreshMethod;
 		Label whitesPriceLabel;

@@ -169,7 +169,8 @@ namespace Chess.Engines
 						value = ABSearchMin(maxDepth - 1, depthBonus, pos, possibleMoves, alpha, beta).value;
 
 						//dopisz do archiwum wartoœæ
-						archive.add(FEN, (value-(maxDepth)), maxDepth-1);
+						// Only a value inside the window is exact; one cut off by pruning is a bound.
+						if (alpha <= value && value <= beta) archive.add(FEN, value, maxDepth-1);
 					}
 
 				}
@@ -188,7 +189,7 @@ namespace Chess.Engines
 							// depthBonus reaches 0.
 							value = ABSearchMin(maxDepth, depthBonus - 1, pos, possibleMoves, alpha, beta).value;
 
-							archive.add(FEN, (value - (maxDepth)), maxDepth);
+							if (alpha <= value && value <= beta) archive.add(FEN, value, maxDepth);
 							
 						}
 						else if (archive.contains(FEN, 0))
@@ -295,7 +296,7 @@ namespace Chess.Engines
 						value = ABSearchMax(maxDepth - 1, depthBonus, pos, possibleMoves, alpha, beta).value;
 
 						//dodaj znalezione rozwi¹zanie do archiwum
-						archive.add(FEN, (value - (maxDepth)), maxDepth - 1);
+						if (alpha <= value && value <= beta) archive.add(FEN, value, maxDepth - 1);
 					}
 				}
 				else
@@ -309,7 +310,7 @@ namespace Chess.Engines
 						if (depthBonus > 0)
 						{
 							value = ABSearchMax(maxDepth, depthBonus - 1, pos, possibleMoves, alpha, beta).value;
-							archive.add(FEN, (value - (maxDepth)), maxDepth);
+							if (alpha <= value && value <= beta) archive.add(FEN, value, maxDepth);
 							
 						}
 						else if (archive.contains(FEN, 0))

@@ -61,6 +61,7 @@ namespace Chess.GUI
                 return;
             }
             // The next click is treated as a first click again.
+            d.removeSelection(first);
             first = null;
         }
 

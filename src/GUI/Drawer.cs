@@ -8,7 +8,7 @@ namespace Chess.GUI
 {
     /// <summary>
     /// Paints into a bitmap owned by the PictureBox through one Graphics made from it, then asks
-    /// the box to repaint.
+    /// the box to repaint. Calls from other threads are passed to the box's UI thread.
     /// </summary>
     internal class Drawer
     {
@@ -25,13 +25,14 @@ namespace Chess.GUI
             // tileSize 56 they run from 0 to 449.
             for (var i = 0; i < 9; i++)
             {
-                g.DrawLine(new Pen(Color.Black), 0, i * tileSize, 8 * tileSize + 1, i * tileSize);
-                g.DrawLine(new Pen(Color.Black), i * tileSize, 0, i * tileSize, 8 * tileSize + 1);
+                g.DrawLine(Pens.Black, 0, i * tileSize, 8 * tileSize + 1, i * tileSize);
+                g.DrawLine(Pens.Black, i * tileSize, 0, i * tileSize, 8 * tileSize + 1);
             }
         }
 
         public void resetSelection()
         {
+            if (screen.InvokeRequired) { screen.Invoke(new MethodInvoker(resetSelection)); return; }
             selected.Clear();
         }
 
@@ -44,6 +45,9 @@ namespace Chess.GUI
 
         public void draw(Position pos)
         {
+            // The game thread's drawing runs on the control's UI thread, where clicks and painting
+            // use the same bitmap.
+            if (screen.InvokeRequired) { screen.Invoke(new System.Action<Position>(draw), pos); return; }
             for (var j = 0; j < 8; j++)
                 for (var i = 0; i < 8; i++)
                 {
@@ -66,7 +70,7 @@ namespace Chess.GUI
                     g.FillRectangle(new SolidBrush(c), i * tileSize, (7 - j) * tileSize,
                                     tileSize, tileSize);
                     g.DrawString(values[new Point2D(i, j)][1].ToString(), new Font("Arial", 15),
-                                 new SolidBrush(Color.Red), new PointF(i * tileSize + 2, (7 - j) * tileSize + 2));
+                                 Brushes.Red, new PointF(i * tileSize + 2, (7 - j) * tileSize + 2));
                 }
             refresh();
         }
@@ -87,15 +91,17 @@ namespace Chess.GUI
             var im = new Bitmap(System.IO.Path.Combine(images, s));
             // Rank 0 is drawn at the bottom: y 0 lands at 7 * tileSize.
             g.DrawImage(im, t.pos.x * tileSize, (7 - t.pos.y) * tileSize);
+            im.Dispose();
         }
 
         public void setSelected(Tile t)
         {
+            if (screen.InvokeRequired) { screen.Invoke(new System.Action<Tile>(setSelected), t); return; }
             selected.Add(t);
             // Every tile still selected is re-outlined after each change.
             foreach (var tl in selected)
             {
-                g.DrawRectangle(new Pen(Color.Red), tl.pos.x * tileSize, 
+                g.DrawRectangle(Pens.Red, tl.pos.x * tileSize, 
                     (7 - tl.pos.y) * tileSize, tileSize, tileSize);
             }
             refresh();
@@ -108,7 +114,7 @@ namespace Chess.GUI
             selected.Remove(t);
             foreach (var tl in selected)
             {
-                g.DrawRectangle(new Pen(Color.Red), tl.pos.x * tileSize,
+                g.DrawRectangle(Pens.Red, tl.pos.x * tileSize,
                     (7 - tl.pos.y) * tileSize, tileSize, tileSize);
             }
 
