@@ -69,7 +69,7 @@ namespace Chess.ChessGame
             foreach (var t in moves)
             {
                 // The captured piece must be saved before playing, so takeBack can put it back.
-                var regret = t.to.piece;
+                var captured = t.to.piece;
                 position.playMove(t);
                 // After the move, t.to holds the moving piece, so its colour is the side that just
                 // moved.
@@ -77,13 +77,13 @@ namespace Chess.ChessGame
                 {
                     // Captures go to the front, so the latest capture found comes first. Quiet
                     // moves keep their order at the end.
-                    if (regret != null) l.Insert(0, t);
+                    if (captured != null) l.Insert(0, t);
                     else l.Add(t);
 
                 }
                 // Runs for kept and rejected moves alike, so every move is tested from the same
                 // position.
-                position.takeBack(t, regret);
+                position.takeBack(t, captured);
             }
             return l;
         }

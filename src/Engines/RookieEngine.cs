@@ -12,8 +12,7 @@ namespace Chess.Engines
 	class RookieEngine:Engine
 	{
 		/// <summary>
-		/// Endgame patterns that switch eval to the king-driving score. KpxK is never assigned in
-		/// the code shown.
+		/// Endgame patterns that switch eval to the king-driving score. KpxK is never assigned.
 		/// </summary>
 		private enum Situation { Usual, KRxK, KQxK, KBBxK, KpxK }
 
@@ -401,18 +400,18 @@ namespace Chess.Engines
 					{
 						return 0;
 					}
-					Boolean flag = (pos.getWhitePieces().Count > 1);
+					Boolean whiteIsStronger = (pos.getWhitePieces().Count > 1);
 					
 					// The engine is the side without the extra material, so it uses the plain
 					// material score and does not drive the kings.
-					if ((flag && myColor == PieceColor.Black) || (!flag && myColor == PieceColor.White))
+					if ((whiteIsStronger && myColor == PieceColor.Black) || (!whiteIsStronger && myColor == PieceColor.White))
 					{
 						return pos.getPrice(1);
 					}
 					//³apanie istotnych informacji o sytuacji
-					Point2D pA = (flag) ? pos.getWhitePieces()[0].tile.pos : pos.getBlackPieces()[0].tile.pos,
-							pB = (flag) ? pos.getWhitePieces()[1].tile.pos : pos.getBlackPieces()[1].tile.pos,
-							pC = (flag) ? pos.getBlackPieces()[0].tile.pos : pos.getWhitePieces()[0].tile.pos;
+					Point2D pA = (whiteIsStronger) ? pos.getWhitePieces()[0].tile.pos : pos.getBlackPieces()[0].tile.pos,
+							pB = (whiteIsStronger) ? pos.getWhitePieces()[1].tile.pos : pos.getBlackPieces()[1].tile.pos,
+							pC = (whiteIsStronger) ? pos.getBlackPieces()[0].tile.pos : pos.getWhitePieces()[0].tile.pos;
 
 					//obliczanie wartoœci pola
 					int V1 = 2 * Math.Min(Math.Min(pC.x, 7 - pC.x), Math.Min(pC.y, 7 - pC.y)) + Math.Max(Math.Min(pC.x, 7 - pC.x), Math.Min(pC.y, 7 - pC.y));
