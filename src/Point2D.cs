@@ -23,8 +23,8 @@ namespace Chess
 
         public override string ToString()
         {
-            // 97 is 'a', so (0,0) prints "a1" and (4,7) prints "e8".
-            return ((char)(x + 97)) + (y + 1).ToString();
+            // (0,0) prints "a1" and (4,7) prints "e8".
+            return ((char)(x + 'a')) + (y + 1).ToString();
         }
 
         public Point2D(int x, int y)

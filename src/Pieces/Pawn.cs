@@ -21,7 +21,7 @@ namespace Chess.Pieces
         {
             var l = new List<Tile>();
             var sides = new Direction[] { Direction.East, Direction.West};
-            var front = (Direction)(color==PieceColor.White ? Direction.North : Direction.South);
+            var front = color==PieceColor.White ? Direction.North : Direction.South;
             var t = tile.neibhours[front];
             if (t.isFree()) 
             {
