@@ -179,6 +179,8 @@ namespace Chess.Tests
             for (var i = 0; i < squares.Length; i += 2)
             {
                 var toMove = game.pos.toMove;
+                // Clicks made before the player to move waits for them are dropped.
+                WaitFor(() => ((Get<Thread>(game, "playersThread")?.ThreadState ?? 0) & ThreadState.WaitSleepJoin) != 0);
                 Click(handler, squares[i]);
                 Click(handler, squares[i + 1]);
                 WaitFor(() => game.pos.toMove != toMove);
