@@ -129,6 +129,38 @@ namespace Chess.Tests
             Assert.Equal(PieceColor.White, pos.toMove);
         }
 
+        /// <summary>
+        /// A RandomEngine whose thread goes on for a while after it has played its move on its own board.
+        /// </summary>
+        class SlowRandomEngine : RandomEngine
+        {
+            public int running, overlaps;
+            public SlowRandomEngine() : base("slow") { }
+            public override void start() { Play(base.start); }
+            public override void enemyMoved(Move enemysMove) { Play(() => base.enemyMoved(enemysMove)); }
+
+            void Play(Action move)
+            {
+                if (Interlocked.Increment(ref running) > 1) overlaps++;
+                move();
+                Thread.Sleep(300);
+                Interlocked.Decrement(ref running);
+            }
+        }
+
+        [Fact]
+        public void GameAsksAnEngineForItsNextMoveOnlyOnceItsThreadHasEnded()
+        {
+            var white = new SlowRandomEngine();
+            var game = new Game(white, new RandomEngine("random"));
+            game.setListViews(Shown(new ListView()), Shown(new ListView()));
+            var run = new Thread(game.start) { IsBackground = true };
+            run.Start();
+            WaitFor(() => Get<List<Move>>(game, "moves").Count >= 4);
+            run.Abort();
+            Assert.Equal(0, white.overlaps);
+        }
+
         [Theory]
         [InlineData(typeof(RookKingEndgame))]
         [InlineData(typeof(QueenKingEndgame))]

@@ -179,10 +179,12 @@ namespace Chess.ChessGame
 			//u³atwienie przechwytywania granic czasowych
 			current = DateTime.Now;
 			// White moves first on a worker thread; this thread blocks on the event until the move
-			// has been handed to the controller.
+			// has been handed to the controller, then until the player has also played it on its
+			// own board, before the next player is asked.
 			playersThread = new Thread(new ThreadStart(makePlayerStart));
 			playersThread.Start();
 			waitForPlayer.WaitOne();
+			playersThread.Join();
 			int depth = 0;
 			// The cap of 200 ends a game that never reaches mate or stalemate after 200 moves,
 			// counted per side rather than per full move.
@@ -228,6 +230,7 @@ namespace Chess.ChessGame
 					playersThread = new Thread(chooseMove);
 					playersThread.Start();
 					waitForPlayer.WaitOne();
+					playersThread.Join();
 				}
 				
 			}
