@@ -58,7 +58,7 @@ namespace Chess.Tests
         {
             var game = Get<Game>(form, "g");
             var board = Get<PictureBox>(form, "mainScreen");
-            WaitFor(() => game.pos.toMove == PieceColor.Black);
+            WaitFor(() => Get<List<Move>>(game, "moves").Count == 1 && game.pos.toMove == PieceColor.Black);
 
             // a6 is an empty light tile; the first move's from tile is outlined in red.
             var from = Get<List<Move>>(game, "moves")[0].from.pos;
@@ -99,7 +99,7 @@ namespace Chess.Tests
             // A game opened after that one has ended still runs.
             form = Open(out ui);
             game = Get<Game>(form, "g");
-            WaitFor(() => game.pos.toMove == PieceColor.Black);
+            WaitFor(() => game.pos.toMove == PieceColor.Black && Get<List<Move>>(game, "moves").Count == 1);
             Close(form, ui);
         }
 
