@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Reflection;
 using System.Threading;
@@ -30,6 +31,17 @@ namespace Chess.Tests
                 Application.DoEvents();
                 Thread.Sleep(20);
             }
+        }
+
+        /// <summary>
+        /// Waits until the game has played the given number of moves, White first. The count goes up
+        /// before a move is played, and the side to move flips for a moment while the legal moves are
+        /// listed, so only both together show the last move as played.
+        /// </summary>
+        public static void WaitForMoves(Game game, int played)
+        {
+            var next = played % 2 == 1 ? PieceColor.Black : PieceColor.White;
+            WaitFor(() => Get<List<Move>>(game, "moves").Count == played && game.pos.toMove == next);
         }
 
         public static Point2D Sq(string s)

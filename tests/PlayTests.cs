@@ -210,15 +210,11 @@ namespace Chess.Tests
             var squares = clicks.Split(' ');
             for (var i = 0; i < squares.Length; i += 2)
             {
-                var played = i / 2 + 1;
-                var next = played % 2 == 1 ? PieceColor.Black : PieceColor.White;
                 // Clicks made before the player to move waits for them are dropped.
                 WaitFor(() => ((Get<Thread>(game, "playersThread")?.ThreadState ?? 0) & ThreadState.WaitSleepJoin) != 0);
                 Click(handler, squares[i]);
                 Click(handler, squares[i + 1]);
-                // The count goes up before the move is played, and the side to move flips for a moment
-                // while the legal moves are listed, so only both together show the move as played.
-                WaitFor(() => Get<List<Move>>(game, "moves").Count == played && game.pos.toMove == next);
+                WaitForMoves(game, i / 2 + 1);
             }
             Form box = null;
             WaitFor(() => (box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm")) != null);

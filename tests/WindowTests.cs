@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Chess.Board;
 using Chess.ChessGame;
 using Chess.GUI;
-using Chess.Pieces;
 using Xunit;
 using static Chess.Tests.Helpers;
 
@@ -58,7 +57,7 @@ namespace Chess.Tests
         {
             var game = Get<Game>(form, "g");
             var board = Get<PictureBox>(form, "mainScreen");
-            WaitFor(() => Get<List<Move>>(game, "moves").Count == 1 && game.pos.toMove == PieceColor.Black);
+            WaitForMoves(game, 1);
 
             // a6 is an empty light tile; the first move's from tile is outlined in red.
             var from = Get<List<Move>>(game, "moves")[0].from.pos;
@@ -69,7 +68,7 @@ namespace Chess.Tests
 
             var handler = Get<ClickHandler>(form, "handler");
             form.Invoke(new MethodInvoker(() => { Click(handler, "e7"); Click(handler, "e5"); }));
-            WaitFor(() => Get<List<Move>>(game, "moves").Count == 3 && game.pos.toMove == PieceColor.Black);
+            WaitForMoves(game, 3);
 
             var left = Get<ListView>(form, "listView2");
             var values = new List<int>();
@@ -88,7 +87,7 @@ namespace Chess.Tests
             Thread ui;
             var form = Open(out ui);
             var game = Get<Game>(form, "g");
-            WaitFor(() => game.pos.toMove == PieceColor.Black && Get<List<Move>>(game, "moves").Count == 1);
+            WaitForMoves(game, 1);
             Thread person = null;
             WaitFor(() => (person = Get<Thread>(game, "playersThread")) != null && person.IsAlive);
 
@@ -99,7 +98,7 @@ namespace Chess.Tests
             // A game opened after that one has ended still runs.
             form = Open(out ui);
             game = Get<Game>(form, "g");
-            WaitFor(() => game.pos.toMove == PieceColor.Black && Get<List<Move>>(game, "moves").Count == 1);
+            WaitForMoves(game, 1);
             Close(form, ui);
         }
 
